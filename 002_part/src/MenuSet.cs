@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MenuSet : MonoBehaviour 
+{
+	public GameObject playButton;
+
+	void Start()
+	{
+		// Find only sees active objects, so these must be active when Start runs.
+		GameObject.Find ("Hoop").gameObject.SetActive (false);
+		GameObject.Find ("MainControl").gameObject.SetActive (false);
+	}
+
+	void Update()
+	{
+	
+	}
+
+	public void SkipMenuPanelSequence()
+    {
+        StopAllCoroutines();
+		playButton.SetActive(true);
+        ChangeNavigation();
+    }
+
+	 void ChangeNavigation()
+	 {}
+}
