@@ -190,9 +190,8 @@ public class GameTests {
 		Run("drag 0 1.5 -70", "enter UpTrigger", "enter ScroeTrigger");
 		Run("wait 2.1", "drag 0 1.5 -70", "hit Rim", "enter UpTrigger", "enter ScroeTrigger");
 		Assert.Equal("5", Get<tk2dTextMesh>("Score").shownText);
-		Run("wait 38");
-		Assert.Equal(Color.red, Get<tk2dTextMesh>("Timer").color);
-		Run("wait 6");
+		Assert.Equal(45, Get<ChallengeThro>("ScroeTrigger").timerCount);
+		Run("wait 43");
 		Assert.Equal("Menu", Engine.scene);
 	}
 
