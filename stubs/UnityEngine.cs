@@ -108,6 +108,8 @@ namespace UnityEngine {
 			return original is GameObject ? copy : copy.components[from.components.IndexOf((Component)original)];
 		}
 
+		public static T FindObjectOfType<T>() where T : Object => Engine.objects.Where(g => g.active).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c);
+
 		public static void Destroy(Object o) => Engine.doomed.Add(o);
 
 		public static void DestroyImmediate(Object o) {

@@ -96,6 +96,8 @@ public class GameTests {
 		Assert.True(Ball().GetComponent<Rigidbody>().useGravity);
 		Run("wait 2.1", "button Player1");
 		Assert.True(Ball().GetComponent<Rigidbody>().useGravity);
+		Run("button Player1", "wait 2.1");
+		Assert.Single(Engine.objects, g => g.name.StartsWith("Ball("));
 	}
 
 	[Fact]
@@ -125,7 +127,7 @@ public class GameTests {
 		Assert.Equal(0, ToNext.LastScore);
 		Run("hit Rim", "enter UpTrigger", "enter ScroeTrigger");
 		Assert.Equal(2, ToNext.LastScore);
-		Run("wait 2.1", "drag 0 1.5 -70", "enter UpTrigger", "enter ScroeTrigger");
+		Run("wait 2.1", "drag 0 1.5 -70", "hit Rim", "wait 2.1", "drag 0 1.5 -70", "enter UpTrigger", "enter ScroeTrigger");
 		Assert.Equal(5, ToNext.LastScore);
 	}
 
@@ -169,6 +171,9 @@ public class GameTests {
 	public void ResultButtonsResetOrGoOnALevelWithTheScore() {
 		ToNext.LastScore = 40;
 		Open("Result");
+		Run("click Result toNext");
+		Assert.Equal((0, "Result"), (ToNext.LastLevel, Engine.scene));
+		ToNext.isToNext = true;
 		Run("click Result toNext", "wait 0.1");
 		Assert.Equal("GameModel", Engine.scene);
 		Assert.Equal("40/40", Get<tk2dTextMesh>("Score").shownText);
@@ -187,7 +192,7 @@ public class GameTests {
 		Open("ChallengeMode");
 		Assert.Equal(1, Said("sound music"));
 		Assert.Equal("0", Get<tk2dTextMesh>("Score").shownText);
-		Run("drag 0 1.5 -70", "enter UpTrigger", "enter ScroeTrigger");
+		Run("drag 0 1.5 -70", "hit Rim", "wait 2.1", "drag 0 1.5 -70", "enter UpTrigger", "enter ScroeTrigger");
 		Run("wait 2.1", "drag 0 1.5 -70", "hit Rim", "enter UpTrigger", "enter ScroeTrigger");
 		Assert.Equal("5", Get<tk2dTextMesh>("Score").shownText);
 		Assert.Equal(45, Get<ChallengeThro>("ScroeTrigger").timerCount);
@@ -218,8 +223,11 @@ public class GameTests {
 		Assert.False(hoop.goOtherDirection);
 		Run("key Escape");
 		var z = hoop.transform.position.z;
+		var left = float.Parse(Get<tk2dTextMesh>("Timer").shownText);
 		Run("wait 1");
 		Assert.Equal(z, hoop.transform.position.z);
+		Run("click Pause ResumeGame");
+		Assert.InRange(float.Parse(Get<tk2dTextMesh>("Timer").shownText), left - 0.1f, left);
 	}
 
 	[Fact]
@@ -247,7 +255,7 @@ public class GameTests {
 	public void EscapePausesResumesAndLeavesFromTheOpenMenu() {
 		Open("GameModel");
 		Assert.Null(GameObject.Find("PauseMenu"));
-		Run("key Escape");
+		Run("key Escape", "wait 10");
 		Assert.NotNull(GameObject.Find("PauseMenu"));
 		Assert.False(Pause.IS_RUN);
 		Run("click Pause setMusic", "click Pause setEffect");
@@ -257,6 +265,7 @@ public class GameTests {
 		Run("click Pause ResumeGame");
 		Assert.Null(GameObject.Find("PauseMenu"));
 		Assert.True(Pause.IS_RUN);
+		Assert.InRange(float.Parse(Get<tk2dTextMesh>("Timer").shownText), 74.6f, 75);
 		Run("key Escape", "key Escape");
 		Assert.Equal("Menu", Engine.scene);
 		Assert.True(Pause.IS_RUN);

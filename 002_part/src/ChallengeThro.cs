@@ -45,7 +45,8 @@ public class ChallengeThro : MonoBehaviour {
 		}
 		if (Pause.IS_RUN) {
 			// Remaining time is timerCount minus time since the scene loaded, so raising
-			// timerCount extends play: 35 - 30 leaves 5, and a clean shot leaves 11.
+			// timerCount extends play: 35 - 30 leaves 5, and a clean shot leaves 11. Paused time is
+			// given back below.
 			timerTrriger = timerCount - Time.timeSinceLevelLoad;
 			timerText.text = timerTrriger + "";
 			timerText.Commit ();
@@ -60,6 +61,9 @@ public class ChallengeThro : MonoBehaviour {
 				ToNext.Reset();
 				Application.LoadLevel(0);
 			}
+		}
+		else{
+			timerCount += Time.deltaTime;
 		}
 	}
 

@@ -70,7 +70,7 @@ public class NewBall : MonoBehaviour {
 					fireBall();
 				}
 			}
-			if(Input.GetButtonDown("Player1")){
+			if(Input.GetButtonDown("Player1")&&dragCompent){
 				
 				fireBall();
 			}
@@ -108,11 +108,18 @@ public class NewBall : MonoBehaviour {
 	
 	/// <summary>
 	/// Both coroutines wait 2 seconds, so the new ball appears as the old one is removed. Clearing
-	/// IS_READY means the new ball must pass UpTrigger again before it can score.
+	/// IS_READY means the new ball must pass UpTrigger again before it can score, and the scorer's
+	/// isNoColliderr is set back, as the new ball has touched nothing yet.
 	/// </summary>
 	IEnumerator  makeBall(){
 		yield return new WaitForSeconds(2);
 		UpTrigger.IS_READY=false;
+		Thro thro=FindObjectOfType<Thro>();
+		if(thro)
+			thro.isNoColliderr=true;
+		ChallengeThro challengeThro=FindObjectOfType<ChallengeThro>();
+		if(challengeThro)
+			challengeThro.isNoColliderr=true;
 		currentBall=(Rigidbody)Instantiate(basektBall,ballLunchpos[startPostion].position,ballLunchpos[startPostion].rotation);
 		dragCompent=currentBall.gameObject.AddComponent<TBDrag>();
 	}

@@ -32,7 +32,7 @@ public class Thro : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(Pause.IS_RUN){
-			// Remaining seconds are counted from scene load.
+			// Remaining seconds are counted from scene load; paused time is given back below.
 			timerTrriger=timerCount-Time.timeSinceLevelLoad;
 			timerText.text=timerTrriger+(string.Empty);
 			timerText.Commit();
@@ -54,6 +54,9 @@ public class Thro : MonoBehaviour {
 				}
 				Application.LoadLevel(4);
 			}
+		}
+		else{
+			timerCount+=Time.deltaTime;
 		}
 	}
 	/// <summary>

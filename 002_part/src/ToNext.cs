@@ -26,7 +26,8 @@ public class ToNext : MonoBehaviour {
 			((tk2dSprite)nextSprite.gameObject.GetComponent("tk2dSprite")).color=Color.gray;
 			honerSprite.color=Color.gray;
 		}else{
-			audio.PlayOneShot(winSound);
+			if(IS_EFFECT)
+				audio.PlayOneShot(winSound);
 		}
 	}
 
@@ -39,6 +40,8 @@ public class ToNext : MonoBehaviour {
 		Application.LoadLevel(0);
 	}
 	public  void  toNext(){
+		if(!isToNext)
+			return;
 		// The score is kept, so the next level's larger target counts cumulative points.
 		LastLevel+=1;
 		Application.LoadLevel(1);
