@@ -8,8 +8,8 @@ public class MenuSet : MonoBehaviour
 	void Start()
 	{
 		// Find only sees active objects, so these must be active when Start runs.
-		GameObject.Find ("Hoop").gameObject.SetActive (false);
-		GameObject.Find ("MainControl").gameObject.SetActive (false);
+		GameObject.Find ("Hoop").SetActive (false);
+		GameObject.Find ("MainControl").SetActive (false);
 	}
 
 	void Update()

@@ -34,7 +34,7 @@ public class NewBall : MonoBehaviour {
 				rayCamer=Camera.main;
 			}
 			rayCamer.transform.position=cameraPos[startPostion].position;
-			rayCamer.GetComponent<Camera>().transform.rotation=cameraPos[startPostion].rotation;
+			rayCamer.transform.rotation=cameraPos[startPostion].rotation;
 			camerEndPos.position=rayCamer.transform.position;
 			camerEndPos.rotation=rayCamer.transform.rotation;
 		}

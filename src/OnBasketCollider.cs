@@ -12,12 +12,12 @@ public class OnBasketCollider : MonoBehaviour {
 		if(isGameMode){
 			
 			
-			thro=(Thro) GameObject.Find("ScroeTrigger").GetComponent("Thro");
+			thro=GameObject.Find("ScroeTrigger").GetComponent<Thro>();
 
 		}
 		if(audio==null){
 			
-			audio=(AudioSource) GameObject.Find("MainCamera").GetComponent("AudioSource");
+			audio=GameObject.Find("MainCamera").GetComponent<AudioSource>();
 			
 		}
 	}

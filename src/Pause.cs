@@ -17,7 +17,7 @@ public class Pause : MonoBehaviour {
 	}
 	void Start () {
 		if(pauseInterface==null)
-			pauseInterface=this.gameObject;
+			pauseInterface=gameObject;
 	}
 	
 	// Update is called once per frame
@@ -64,7 +64,7 @@ public class Pause : MonoBehaviour {
 		pauseInterface.active=!activity;
 		music.gameObject.active=!activity;
 		effect.gameObject.active=!activity;
-		pause.gameObject.active=!activity;
+		pause.active=!activity;
 	}
 	void setEffectSprite(){
 		if(ToNext.IS_EFFECT){

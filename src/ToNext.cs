@@ -23,7 +23,7 @@ public class ToNext : MonoBehaviour {
 	}
 	void Start () {
 		if(!isToNext){
-			((tk2dSprite)nextSprite.gameObject.GetComponent("tk2dSprite")).color=Color.gray;
+			nextSprite.GetComponent<tk2dSprite>().color=Color.gray;
 			honerSprite.color=Color.gray;
 		}else{
 			if(IS_EFFECT)

@@ -134,10 +134,8 @@ namespace UnityEngine {
 			Engine.objects.Add(this);
 		}
 
-		public GameObject gameObject => this;
 		public void SetActive(bool value) => active = value;
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-		public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
 		public T AddComponent<T>() where T : Component, new() => (T)Add(new T());
 		public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.active && g.name == name);
 
@@ -159,7 +157,6 @@ namespace UnityEngine {
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(string type) => gameObject.GetComponent(type);
 	}
 
 	public class MonoBehaviour : Component {
