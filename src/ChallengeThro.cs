@@ -8,7 +8,7 @@ public class ChallengeThro : MonoBehaviour {
 	public tk2dTextMesh levelText;
 	public GameObject animationObject;
 	public AudioClip throAudio, endAudio, threeCrowd;
-	private static float timerTrriger;
+	private static float timeLeft;
 	public AudioSource audio;
 	public AudioClip musicClip;
 	public MoveHoopAnim hoopAnim;
@@ -47,17 +47,17 @@ public class ChallengeThro : MonoBehaviour {
 			// Remaining time is timerCount minus time since the scene loaded, so raising
 			// timerCount extends play: 35 - 30 leaves 5, and a clean shot leaves 11. Paused time is
 			// given back below.
-			timerTrriger = timerCount - Time.timeSinceLevelLoad;
-			timerText.text = timerTrriger + "";
+			timeLeft = timerCount - Time.timeSinceLevelLoad;
+			timerText.text = timeLeft + "";
 			timerText.Commit ();
-			if (timerTrriger<=5 && timerText.color != Color.red) {
+			if (timeLeft<=5 && timerText.color != Color.red) {
 				timerText.color = Color.red;
 			}
-			if (timerText.color != Color.white && timerTrriger>5) {
+			if (timerText.color != Color.white && timeLeft>5) {
 				timerText.color = Color.white;
 			}
 			// The round ends below 0.1 seconds rather than at exactly zero.
-			if (timerTrriger < 0.1) {
+			if (timeLeft < 0.1) {
 				ToNext.Reset();
 				Application.LoadLevel(0);
 			}

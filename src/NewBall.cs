@@ -19,24 +19,24 @@ public class NewBall : MonoBehaviour {
 	public bool isMultipleCamerPostion ,canControl;
 	public int startPostion;
 	private int count;
-	private TBDrag dragCompent;
-	private Rect offestScreen;
+	private TBDrag dragComponent;
+	private Rect dragArea;
 	public AudioSource audio;
 	public AudioClip startAudio;
-	private bool isCamerMove;
-	private Transform camerEndPos ;
+	private bool isCameraMove;
+	private Transform cameraEndPos ;
 	void Awake(){
 		// Empty object holding the pose the camera eases toward. In multi-position mode it starts
 		// at the camera's own pose, so the camera holds still until a shot.
-		camerEndPos=new GameObject().transform;
+		cameraEndPos=new GameObject().transform;
 		if(isMultipleCamerPostion){
 			if(rayCamer==null){
 				rayCamer=Camera.main;
 			}
 			rayCamer.transform.position=cameraPos[startPostion].position;
 			rayCamer.transform.rotation=cameraPos[startPostion].rotation;
-			camerEndPos.position=rayCamer.transform.position;
-			camerEndPos.rotation=rayCamer.transform.rotation;
+			cameraEndPos.position=rayCamer.transform.position;
+			cameraEndPos.rotation=rayCamer.transform.rotation;
 		}
 	}
 	void playSound(AudioClip source){
@@ -46,31 +46,31 @@ public class NewBall : MonoBehaviour {
 	void Start () {
 		// A square Screen.width wide from the bottom-left corner. Dragging the ball outside it
 		// fires the ball.
-		offestScreen=new Rect(0f,0,Screen.width,Screen.width);
+		dragArea=new Rect(0f,0,Screen.width,Screen.width);
 		currentBall=(Rigidbody)Instantiate(basektBall,ballLunchpos[startPostion].position,ballLunchpos[startPostion].rotation);
-		dragCompent=currentBall.gameObject.AddComponent<TBDrag>();
+		dragComponent=currentBall.gameObject.AddComponent<TBDrag>();
 		playSound(startAudio);
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		if(Pause.IS_RUN){
-			if(dragCompent.Dragging){
+			if(dragComponent.Dragging){
 				canControl=true;
 			}
 			if(canControl){
 				Vector3 rectPos=Camera.main.WorldToScreenPoint(currentBall.transform.position);
-				if(!offestScreen.Contains(new Vector2(rectPos.x,rectPos.y))){
-					dragCompent.EndDrag();
+				if(!dragArea.Contains(new Vector2(rectPos.x,rectPos.y))){
+					dragComponent.EndDrag();
 					fireBall();
 				}
-				else if(!dragCompent.Dragging)
+				else if(!dragComponent.Dragging)
 				{
 					
 					fireBall();
 				}
 			}
-			if(Input.GetButtonDown("Player1")&&dragCompent){
+			if(Input.GetButtonDown("Player1")&&dragComponent){
 				
 				fireBall();
 			}
@@ -78,19 +78,19 @@ public class NewBall : MonoBehaviour {
 				
 				// Each frame the camera covers deltaTime*smooth of the remaining gap. With smooth
 				// 3 at 60 fps that is 5% per frame.
-				rayCamer.transform.position=Vector3.Lerp(rayCamer.transform.position,camerEndPos.position,Time.deltaTime*smooth);
-				rayCamer.transform.rotation=Quaternion.Slerp(rayCamer.transform.rotation,camerEndPos.rotation,Time.deltaTime*smooth);
+				rayCamer.transform.position=Vector3.Lerp(rayCamer.transform.position,cameraEndPos.position,Time.deltaTime*smooth);
+				rayCamer.transform.rotation=Quaternion.Slerp(rayCamer.transform.rotation,cameraEndPos.rotation,Time.deltaTime*smooth);
 			}
 		}
 	}
 	private void fireBall(){
 		canControl=false;
 		// The drag component goes now; makeBall attaches a fresh one to the next ball.
-		DestroyImmediate(dragCompent);
+		DestroyImmediate(dragComponent);
 		if(isMultipleCamerPostion){
 			
 			// The camera now eases toward the up position for this launch point.
-			camerEndPos=cmaeraUpPos[startPostion];
+			cameraEndPos=cmaeraUpPos[startPostion];
 			currentBall.transform.LookAt(basket.transform);
 			currentBall.velocity=currentBall.transform.TransformDirection(0,yVel,zVel);
 			
@@ -121,7 +121,7 @@ public class NewBall : MonoBehaviour {
 		if(challengeThro)
 			challengeThro.isNoColliderr=true;
 		currentBall=(Rigidbody)Instantiate(basektBall,ballLunchpos[startPostion].position,ballLunchpos[startPostion].rotation);
-		dragCompent=currentBall.gameObject.AddComponent<TBDrag>();
+		dragComponent=currentBall.gameObject.AddComponent<TBDrag>();
 	}
 	IEnumerator destroyBall(GameObject destroyball){
 		yield return new WaitForSeconds(2);

@@ -13,7 +13,7 @@ public class Pause : MonoBehaviour {
 	public static bool IS_RUN=true;
 	// Use this for initialization
 	void Awake(){
-		setActivty();
+		setActivity();
 	}
 	void Start () {
 		if(pauseInterface==null)
@@ -29,7 +29,7 @@ public class Pause : MonoBehaviour {
 				IS_RUN=true;
 				Application.LoadLevel(0);
 			}else{
-				setActivty();
+				setActivity();
 				IS_RUN=false;
 			}
 			
@@ -59,7 +59,7 @@ public class Pause : MonoBehaviour {
 	/// Flips the menu and its buttons together. Awake runs before Start's fallback, so
 	/// pauseInterface must be assigned.
 	/// </summary>
-	void setActivty(){
+	void setActivity(){
 		bool activity=pauseInterface.active;
 		pauseInterface.active=!activity;
 		music.gameObject.active=!activity;

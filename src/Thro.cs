@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Thro : MonoBehaviour {
 	public tk2dTextMesh timerText,scoreText,levelText;
-	private float timerCount=75f,timerTrriger;
+	private float timerCount=75f,timeLeft;
 	public GameObject animationObject;
 	public AudioClip throAudio,endAudio;
 	public AudioClip threeCrowd;
@@ -33,11 +33,11 @@ public class Thro : MonoBehaviour {
 	void Update () {
 		if(Pause.IS_RUN){
 			// Remaining seconds are counted from scene load; paused time is given back below.
-			timerTrriger=timerCount-Time.timeSinceLevelLoad;
-			timerText.text=timerTrriger+(string.Empty);
+			timeLeft=timerCount-Time.timeSinceLevelLoad;
+			timerText.text=timeLeft+(string.Empty);
 			timerText.Commit();
 			// The colour check makes the warning loop start only once.
-			if(timerTrriger<=5&&timerText.color!=Color.red){
+			if(timeLeft<=5&&timerText.color!=Color.red){
 				timerText.color=Color.red;
 				if(ToNext.IS_EFFECT){
 					audio.loop=true;
@@ -46,7 +46,7 @@ public class Thro : MonoBehaviour {
 				}
 			}
 			// Records whether the target was met, then loads scene 4.
-			if(timerTrriger<=0.1){
+			if(timeLeft<=0.1){
 				if(ToNext.LastScore>=targetSocre){
 					ToNext.isToNext=true;
 				}else{
