@@ -10,7 +10,7 @@ public class BackBoardAnim : MonoBehaviour {
 	public AudioClip rim;
 
 
-	new public void Update() {
+	public void Update() {
 		if (goOtherDirection == true) {
 			transform.Translate(new Vector3(-1, 0, 0) * Time.deltaTime * speed);
 		} else {
@@ -25,7 +25,7 @@ public class BackBoardAnim : MonoBehaviour {
 		}
 	}
 
-	new public void OnCollisionEnter() {
+	public void OnCollisionEnter() {
 		Debug.LogError("Hoop OnCollisionEnter");
 		GetComponent<AudioSource>().PlayOneShot(rim);
 		GetComponent<AudioSource>().volume = 1;

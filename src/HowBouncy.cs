@@ -5,7 +5,7 @@ using System;
 public class HowBouncy : MonoBehaviour {
 	public float bounce;
 
-	new public void Start() {
+	public void Start() {
 		// Bounciness runs 0 to 1; material gives this collider its own copy.
 		GetComponent<Collider>().material.bounciness = bounce;
 	}

@@ -8,8 +8,6 @@ public class PauseGame : MonoBehaviour {
 		// unchanged.
 		if(GameObject.Find("PauseMenu"))
 			Time.timeScale=0;
-		else
-			Time.timeScale=Time.timeScale;
 	}
 	
 	// Update is called once per frame
